@@ -339,10 +339,10 @@ namespace SinusGenerator.UI.ViewModels.Dialogs
             if (SelectedItem == null) return;
 
             var copy = SelectedItem.Config.Clone();
-            // Appends "_new" so the copy does not start with the source's name. The source's name
-            // is still left out of the used names, so the copy may be saved under it unchanged.
+            // Appends "_new" so the copy does not start with the source's name. Every name in the
+            // list counts as used, the source's included.
             copy.Name   += "_new";
-            var used_names = Items.Where(x => x != SelectedItem).Select(x => x.Config.Name).ToList();
+            var used_names = Items.Select(x => x.Config.Name).ToList();
             var dialog       = new SinusDetectorEditorViewModel(copy, this, EditorMode.Copy, used_names);
             if (SinusGeneratorDialogManager.ShowDialog(dialog, Process.GetCurrentProcess().MainWindowHandle) != true) return;
             try

@@ -156,9 +156,9 @@ namespace SinusGenerator.UI.ViewModels.Dialogs
 
         protected override bool CheckViewModel()
         {
-            // Invalid file-name characters are reported as a field error but not checked here, so
-            // such a name can still be saved. The list check is also case-sensitive.
+            // The list check is case-sensitive.
             return !string.IsNullOrWhiteSpace(Name)              &&
+                   Name.IndexOfAny(Path.GetInvalidFileNameChars()) < 0 &&
                    !_invalidNames.Contains(Name)                 && 
                    Devices.Contains(Device)                      &&
                    Frequency > 0                                 && 
