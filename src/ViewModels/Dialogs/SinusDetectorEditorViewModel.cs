@@ -193,9 +193,7 @@ namespace SinusGenerator.UI.ViewModels.Dialogs
                 case nameof(Name):
                     var name_err = new List<string>();
                     if (string.IsNullOrWhiteSpace(Name))                         name_err.Add(Resources.NameCannotBeEmpty);
-                    // Throws on a null Name, because the null or empty check above does not stop
-                    // execution.
-                    if (Name.IndexOfAny(Path.GetInvalidFileNameChars()) >= 0)    name_err.Add(Resources.NameContainsInvalidChars);
+                    if (Name?.IndexOfAny(Path.GetInvalidFileNameChars()) >= 0)   name_err.Add(Resources.NameContainsInvalidChars);
                     if (_invalidNames.Contains(Name))                            name_err.Add(Resources.ThisNameIsAlreadyInUse);
                     // Each field's error list is replaced, not appended to, so a fixed value
                     // clears its old errors.
