@@ -23,7 +23,7 @@ namespace SinusGenerator.UI.ViewModels.Dialogs
     /// a data change. Live state updates are applied to the matching row on the window's
     /// dispatcher.
     /// </summary>
-    public class SinusDetectorBrowserViewModel : BaseBrowserDialogViewModel
+    public class SinusDetectorBrowserViewModel : BaseBrowserDialogViewModel, IDisposable
     {
         private readonly IController<SinusDetectorConfig> _controller;
         private readonly IStateProvider<SinusDetectorState> _stateProvider;
@@ -37,8 +37,7 @@ namespace SinusGenerator.UI.ViewModels.Dialogs
             _stateProvider      = state_provider   ?? throw new ArgumentNullException(nameof(state_provider));
             PlaybackDevices     = playback_devices ?? throw new ArgumentNullException(nameof(playback_devices));
 
-            // These subscriptions are never removed here, so the providers keep this view model
-            // alive for as long as they live.
+            // These subscriptions are removed in Dispose, when the window closes.
             _controller   .DataChanged += ControllerOnDataChanged;
             _stateProvider.StateChanged += StateProviderOnStateChanged;
 
@@ -59,6 +58,12 @@ namespace SinusGenerator.UI.ViewModels.Dialogs
             // The list is filled once at construction; after that it changes only through
             // ReloadItems on the dispatcher.
             ReloadItems();
+        }
+
+        public void Dispose()
+        {
+            _controller   .DataChanged -= ControllerOnDataChanged;
+            _stateProvider.StateChanged -= StateProviderOnStateChanged;
         }
 
         /// <summary>
@@ -209,8 +214,8 @@ namespace SinusGenerator.UI.ViewModels.Dialogs
         {
             if (!(obj is SinusDetector det) || det.Config == null) return;
 
-            // The config object is changed in place before Update. If Update throws, the row keeps
-            // the flipped value until the next reload.
+            // The config object is changed in place before Update. If Update throws, it is flipped
+            // back.
             det.Config.Enabled = !det.Config.Enabled;
 
             try
@@ -218,7 +223,7 @@ namespace SinusGenerator.UI.ViewModels.Dialogs
                 _selectedItemId = det.Config.Id;
                 _controller.Update(det.Config);
             }
-            catch (Exception e) { MessageBox.Show($"Controller error: {e}", "Error", MessageBoxButton.OK, MessageBoxImage.Error); }
+            catch (Exception e) { det.Config.Enabled = !det.Config.Enabled; MessageBox.Show($"Controller error: {e}", "Error", MessageBoxButton.OK, MessageBoxImage.Error); }
         }
 
         private void SwitchWritingClick(object obj)

@@ -24,7 +24,7 @@ namespace SinusGenerator.UI.ViewModels.Dialogs
     /// Lists the generator configs held by the controller and runs add, edit, copy, delete and
     /// on/off switching against it; the list is rebuilt from the controller after every change.
     /// </summary>
-    public class SinusGeneratorBrowserViewModel : BaseBrowserDialogViewModel
+    public class SinusGeneratorBrowserViewModel : BaseBrowserDialogViewModel, IDisposable
     {
         #region Constant, Static and Fields
 
@@ -122,8 +122,7 @@ namespace SinusGenerator.UI.ViewModels.Dialogs
             if (item == null)
                 return;
 
-            // The flag is flipped before the update; if Update throws, the flag stays flipped in
-            // memory and the error is only shown.
+            // The flag is flipped before the update; if Update throws, it is flipped back.
             item.Enabled = !item.Enabled;
 
             try
@@ -135,6 +134,7 @@ namespace SinusGenerator.UI.ViewModels.Dialogs
             }
             catch (Exception e)
             {
+                item.Enabled = !item.Enabled;
                 MessageBox.Show($"Controller error: {e}", "Error", MessageBoxButton.OK, MessageBoxImage.Hand);
             }
         }
@@ -151,8 +151,7 @@ namespace SinusGenerator.UI.ViewModels.Dialogs
                                       [NotNull] IReadOnlyCollection<string>   playback_devices)
         {
             _controller = controller ?? throw new ArgumentNullException(nameof(controller));
-            // The handler is never removed, so the controller holds this view model for its own
-            // lifetime.
+            // The handler is removed in Dispose, when the window closes.
             _controller.DataChanged += ControllerOnDataChanged;
 
             PlaybackDevices = playback_devices ?? throw new ArgumentNullException(nameof(playback_devices));
@@ -177,6 +176,8 @@ namespace SinusGenerator.UI.ViewModels.Dialogs
             // Fills the list once at construction; later reloads come only from DataChanged.
             ReloadItems();
         }
+
+        public void Dispose() => _controller.DataChanged -= ControllerOnDataChanged;
 
         /// <summary>
         ///   Обработчик нажатия комманды AddClickCommand.

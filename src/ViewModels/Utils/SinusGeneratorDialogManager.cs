@@ -41,12 +41,13 @@ namespace SinusGenerator.UI.ViewModels.Utils
         {
             try
             {
-                // Any exception from showing the dialog is swallowed and reported as a null
-                // result.
+                // Any exception from showing the dialog is shown to the user and reported as a
+                // null result.
                 return _instance.Value.ShowDialog(dialog_view_model, parent_window, true);
             }
-            catch (Exception)
+            catch (Exception e)
             {
+                MessageBox.Show($"Dialog error: {e}", "Error", MessageBoxButton.OK, MessageBoxImage.Error);
                 return null;
             }
         }
@@ -61,10 +62,11 @@ namespace SinusGenerator.UI.ViewModels.Utils
                 var info = _instance.Value.ViewInfoDictionary[typeof(T)];
                 modal_window = BaseDialogManager.BuildDialogWindow(vm_builder(), info, is_interactible: true);
                 // Removing the entry on Closing lets the next request build a new window instead
-                // of reusing a closed one.
+                // of reusing a closed one; the closed window's view model is disposed.
                 modal_window.Closing += (s, a) =>
                 {
                     _modalWindows.TryRemove(type, out var transient_v);
+                    (modal_window.DataContext as IDisposable)?.Dispose();
                 };
                 // The entry is added only after the Closing handler is attached, so every stored
                 // window clears itself when closed.
