@@ -65,7 +65,7 @@ namespace SinusGenerator.UI.ViewModels.Utils
                 // of reusing a closed one; the closed window's view model is disposed.
                 modal_window.Closing += (s, a) =>
                 {
-                    _modalWindows.TryRemove(type, out var transient_v);
+                    _modalWindows.TryRemove(type, out _);
                     (modal_window.DataContext as IDisposable)?.Dispose();
                 };
                 // The entry is added only after the Closing handler is attached, so every stored
