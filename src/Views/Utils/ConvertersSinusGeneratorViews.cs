@@ -52,12 +52,7 @@ namespace SinusGenerator.UI.Views.Utils
     {
         public object Convert(object value, Type target_type, object parameter, CultureInfo culture)
         {
-            long number;
-            if (value is long l)
-            {
-                number = l;
-            }
-            else
+            if (!(value is long number))
             {
                 // Non-long input, including null or a boxed int, shows as empty text.
                 return "";
