@@ -31,11 +31,11 @@ namespace SinusGenerator.UI.ViewModels.Dialogs
         public SinusDetectorBrowserViewModel(
             [NotNull] IController<SinusDetectorConfig>       controller,
             [NotNull] IStateProvider<SinusDetectorState>     state_provider,
-            [NotNull] IReadOnlyCollection<string>            playback_devices)
+            [NotNull] IReadOnlyCollection<string>            recorder_devices)
         {
             _controller         = controller       ?? throw new ArgumentNullException(nameof(controller));
             _stateProvider      = state_provider   ?? throw new ArgumentNullException(nameof(state_provider));
-            PlaybackDevices     = playback_devices ?? throw new ArgumentNullException(nameof(playback_devices));
+            RecorderDevices     = recorder_devices ?? throw new ArgumentNullException(nameof(recorder_devices));
 
             // These subscriptions are removed in Dispose, when the window closes.
             _controller   .DataChanged += ControllerOnDataChanged;
@@ -192,7 +192,7 @@ namespace SinusGenerator.UI.ViewModels.Dialogs
         }
         public ResettableObservableCollection<SinusDetector> Items { get; } = new ResettableObservableCollection<SinusDetector>();
         public sealed override string WindowTitle { get; set; }
-        public IReadOnlyCollection<string> PlaybackDevices { get; }
+        public IReadOnlyCollection<string> RecorderDevices { get; }
 
         /// <summary>
         /// Id of the row to reselect after the next reload. It is set before every controller call
@@ -287,11 +287,11 @@ namespace SinusGenerator.UI.ViewModels.Dialogs
 
         private void AddClick()
         {
-            // Defaults for a new detector. Device is null when no playback devices exist, and the
+            // Defaults for a new detector. Device is null when no recorder devices exist, and the
             // editor then reports that no device is selected.
             var new_det = new SinusDetectorConfig
             {
-                Device    = PlaybackDevices.FirstOrDefault(),
+                Device    = RecorderDevices.FirstOrDefault(),
                 Enabled   = true,
                 Frequency = 1000,
                 Name      = "Detector",

@@ -49,7 +49,7 @@ namespace SinusGenerator.UI.ViewModels.Dialogs
         /// The device list is read from the browser each time, so a null browser fails here and in
         /// validation.
         /// </summary>
-        public IReadOnlyCollection<string> Devices => _browser.PlaybackDevices;
+        public IReadOnlyCollection<string> Devices => _browser.RecorderDevices;
 
         public SinusDetectorConfig Item { get; }
 
