@@ -35,7 +35,7 @@ namespace SinusGenerator.UI.ViewModels.Dialogs
         /// Name of the item to reselect after the next reload, since reloading replaces every
         /// object in Items; null means select the first item.
         /// </summary>
-        private string _selectedItemId;
+        private string _selectedItemName;
 
         #endregion
         #region Properties
@@ -57,7 +57,7 @@ namespace SinusGenerator.UI.ViewModels.Dialogs
 
                 // Setting null keeps the remembered name, so a reload can still find the previous
                 // item.
-                if (_selectedItem != null) _selectedItemId = _selectedItem.Name;
+                if (_selectedItem != null) _selectedItemName = _selectedItem.Name;
 
                 OnPropertyChanged();
             }
@@ -129,13 +129,13 @@ namespace SinusGenerator.UI.ViewModels.Dialogs
             {
                 // Set before the controller call so the reload raised by DataChanged can reselect
                 // this item.
-                _selectedItemId = item.Name;
+                _selectedItemName = item.Name;
                 _controller.Update(item);
             }
             catch (Exception e)
             {
                 item.Enabled = !item.Enabled;
-                MessageBox.Show($"Controller error: {e}", "Error", MessageBoxButton.OK, MessageBoxImage.Hand);
+                MessageBox.Show($"Controller error: {e}", "Error", MessageBoxButton.OK, MessageBoxImage.Error);
             }
         }
 
@@ -207,12 +207,12 @@ namespace SinusGenerator.UI.ViewModels.Dialogs
             try
             {
                 // The name is read after the dialog, so it is the name the user confirmed.
-                _selectedItemId = new_item.Name;
+                _selectedItemName = new_item.Name;
                 _controller.Create(new_item);
             }
             catch (Exception e)
             {
-                MessageBox.Show($"Controller error: {e}", "Error", MessageBoxButton.OK, MessageBoxImage.Hand);
+                MessageBox.Show($"Controller error: {e}", "Error", MessageBoxButton.OK, MessageBoxImage.Error);
             }
         }
 
@@ -239,12 +239,12 @@ namespace SinusGenerator.UI.ViewModels.Dialogs
 
             try
             {
-                _selectedItemId = edit_item.Name;
+                _selectedItemName = edit_item.Name;
                 _controller.Update(edit_item);
             }
             catch (Exception e)
             {
-                MessageBox.Show($"Controller error: {e}", "Error", MessageBoxButton.OK, MessageBoxImage.Hand);
+                MessageBox.Show($"Controller error: {e}", "Error", MessageBoxButton.OK, MessageBoxImage.Error);
             }
         }
 
@@ -275,12 +275,12 @@ namespace SinusGenerator.UI.ViewModels.Dialogs
 
             try
             {
-                _selectedItemId = edit_item.Name;
+                _selectedItemName = edit_item.Name;
                 _controller.Create(edit_item);
             }
             catch (Exception e)
             {
-                MessageBox.Show($"Controller error: {e}", "Error", MessageBoxButton.OK, MessageBoxImage.Hand);
+                MessageBox.Show($"Controller error: {e}", "Error", MessageBoxButton.OK, MessageBoxImage.Error);
             }
         }
 
@@ -292,23 +292,23 @@ namespace SinusGenerator.UI.ViewModels.Dialogs
             if (SelectedItem == null)
                 return;
 
-            var resilt = MessageBox.Show(Resources.DeleteItemQuestion,
+            var result = MessageBox.Show(Resources.DeleteItemQuestion,
                                          Resources.Warning,
                                          MessageBoxButton.YesNo,
                                          MessageBoxImage.Question);
 
-            if (resilt != MessageBoxResult.Yes)
+            if (result != MessageBoxResult.Yes)
                 return;
 
             try
             {
                 // Null here makes the reload after deletion select the first item.
-                _selectedItemId = null;
+                _selectedItemName = null;
                 _controller.Delete(SelectedItem.Id);
             }
             catch (Exception e)
             {
-                MessageBox.Show($"Controller error: {e}", "Error", MessageBoxButton.OK, MessageBoxImage.Hand);
+                MessageBox.Show($"Controller error: {e}", "Error", MessageBoxButton.OK, MessageBoxImage.Error);
             }
         }
 
@@ -326,10 +326,10 @@ namespace SinusGenerator.UI.ViewModels.Dialogs
                       .ToList()
                       .ForEach(Items.Add);
 
-            if (_selectedItemId == null)
+            if (_selectedItemName == null)
                 SelectedItem = Items.FirstOrDefault();
             else
-                SelectedItem = Items.FirstOrDefault(x => x.Name == _selectedItemId);
+                SelectedItem = Items.FirstOrDefault(x => x.Name == _selectedItemName);
         }
         #endregion
     }
